@@ -59,8 +59,9 @@ namespace Zapusk
             }
             else
             {
-                // When there is no file, a file holding an empty list is created: header, version
-                // and the current count.
+                // When there is no file, a file holding an empty list is created, in a folder made
+                // first if it is missing (as on a first start): header, version and the current count.
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(DataFilePath));
                 System.IO.BinaryWriter Writer = new System.IO.BinaryWriter(System.IO.File.Open(DataFilePath, System.IO.FileMode.OpenOrCreate));
                 Writer.Write(FileHeader);
                 Writer.Write(Version);
