@@ -67,5 +67,15 @@ namespace Zapusk.Tests
             WriteDataFile(header, version);
             Assert.Equal(expected, Launcher.LoadElements(new Launcher.Element[1024]));
         }
+
+        [Fact]
+        public void AboutWindowResourcesAreEmbedded()
+        {
+            // AboutWindow reads its licence through a ComponentResourceManager for its own type name.
+            System.Reflection.Assembly program = typeof(Launcher).Assembly;
+            Assert.False(string.IsNullOrEmpty(new System.Resources.ResourceManager("Zapusk.AboutWindow", program).GetString("License")));
+            // Its picture is the WPF resource that AboutWindow.xaml names.
+            Assert.NotNull(new System.Resources.ResourceSet(program.GetManifestResourceStream("Zapusk.g.resources")).GetObject("aboutimage.png"));
+        }
     }
 }
