@@ -47,9 +47,9 @@ namespace Zapusk
                                 elements[i].Description = Reader.ReadString();
                                 elements[i].Path = Reader.ReadString();
                                 // IsApplication is not stored in the file. It is rebuilt from the
-                                // extension, and the comparison is case-sensitive, so ".EXE" gives
-                                // false.
-                                if(System.IO.Path.GetExtension(elements[i].Path) == ".exe") { elements[i].IsApplication = true; } else { elements[i].IsApplication = false; }
+                                // extension, ignoring case as Windows file names do, so ".EXE" gives
+                                // true.
+                                if(String.Equals(System.IO.Path.GetExtension(elements[i].Path), ".exe", StringComparison.OrdinalIgnoreCase)) { elements[i].IsApplication = true; } else { elements[i].IsApplication = false; }
                             }
                         }
                         Reader.Close();
@@ -158,7 +158,7 @@ namespace Zapusk
             elements[ElementsCount].Path = path;
             // A new entry's description defaults to the file name taken from its path.
             elements[ElementsCount].Description = System.IO.Path.GetFileName(path);
-            if(System.IO.Path.GetExtension(elements[ElementsCount].Path) == ".exe") { elements[ElementsCount].IsApplication = true; } else { elements[ElementsCount].IsApplication = false; }
+            if(String.Equals(System.IO.Path.GetExtension(elements[ElementsCount].Path), ".exe", StringComparison.OrdinalIgnoreCase)) { elements[ElementsCount].IsApplication = true; } else { elements[ElementsCount].IsApplication = false; }
             System.Windows.Controls.ListBoxItem item = new System.Windows.Controls.ListBoxItem();
             item.Content = ListBoxContent(elements[ElementsCount].Description, GetFileIcon(elements[ElementsCount].Path));
             item.ToolTip = elements[ElementsCount].Path;

@@ -70,9 +70,9 @@ namespace Zapusk
             renameWindow.launcher = this;
             // Expects the item content to be a Grid whose second child is the name TextBlock.
             renameWindow.textBox.Text = (((listBox.SelectedItem as ListBoxItem).Content as Grid).Children[1] as TextBlock).Text;
-            // RenameWindow never sets DialogResult, so every close, including the title-bar
-            // button, returns false and takes this branch.
-            if (renameWindow.ShowDialog() == false)
+            // RenameWindow sets DialogResult to true only on OK or Enter; the title-bar button
+            // leaves the name and the list as they were.
+            if (renameWindow.ShowDialog() == true)
             {
                 // The list index is used as the array index, so list order must match App.elements
                 // order.

@@ -30,7 +30,7 @@ namespace Zapusk
                 // An empty entry is saved as the text "Empty" rather than as a blank name.
                 launcher.newDescription = "Empty";
             }
-            this.Close();
+            DialogResult = true;
         }
 
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
@@ -46,7 +46,7 @@ namespace Zapusk
                 {
                     launcher.newDescription = "Empty";
                 }
-                this.Close();
+                DialogResult = true;
             }
         }
     }

@@ -44,19 +44,19 @@ namespace Zapusk.Tests
         [Fact]
         public void SavedListLoadsAndRenameSaves()
         {
-            WriteDataFile(1178881110, 50, "Notes", @"C:\notes.txt", "Editor", @"C:\Tools\edit.exe");
+            WriteDataFile(1178881110, 50, "Notes", @"C:\notes.txt", "Editor", @"C:\Tools\edit.exe", "Setup", @"C:\SETUP.EXE");
             Launcher.Element[] elements = new Launcher.Element[1024];
             Assert.Equal(1, Launcher.LoadElements(elements));
-            Assert.Equal(new[] { "Notes", "Editor" }, new[] { elements[0].Description, elements[1].Description });
+            Assert.Equal(new[] { "Notes", "Editor", "Setup" }, new[] { elements[0].Description, elements[1].Description, elements[2].Description });
             Assert.Equal(@"C:\Tools\edit.exe", elements[1].Path);
-            Assert.Equal(new[] { false, true }, new[] { elements[0].IsApplication, elements[1].IsApplication });
+            Assert.Equal(new[] { false, true, true }, new[] { elements[0].IsApplication, elements[1].IsApplication, elements[2].IsApplication });
 
             elements[0].Description = "Shopping";
             Launcher.RewriteDataFile(elements);
             Launcher.Element[] reloaded = new Launcher.Element[1024];
             Assert.Equal(1, Launcher.LoadElements(reloaded));
-            Assert.Equal(new[] { "Shopping", "Editor" }, new[] { reloaded[0].Description, reloaded[1].Description });
-            Assert.Null(reloaded[2].Path);
+            Assert.Equal(new[] { "Shopping", "Editor", "Setup" }, new[] { reloaded[0].Description, reloaded[1].Description, reloaded[2].Description });
+            Assert.Null(reloaded[3].Path);
         }
 
         [Theory]
