@@ -132,14 +132,16 @@ namespace Zapusk
         private void button1_Click(object sender, RoutedEventArgs e)
         {
             //Start DispetcherTimer to turn off PC
+            // Text that is not a whole number starts nothing and leaves the controls as they are.
+            int minutes;
+            if (!Int32.TryParse(textBox.Text, out minutes)) { return; }
             textBox.IsEnabled = false;
             button1.IsEnabled = false;
             button2.IsEnabled = true;
             comboBox.IsEnabled = false;
 
             App.timerProgressBar = progressBar;
-            // Convert.ToInt32 throws on text that is not a whole number.
-            App.timerMinutes = Convert.ToInt32(textBox.Text);
+            App.timerMinutes = minutes;
             // The tick handler updates this window's taskbar progress.
             App._launcherWindow = this;
             // Index 0 is "Shut down" and index 1 is "Restart".
