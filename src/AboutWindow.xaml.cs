@@ -57,6 +57,8 @@ namespace Zapusk
             // One colour step per second.
             timer1.Interval = new TimeSpan(0, 0, 1);
             timer1.Start();
+            // The timer is stopped when the window closes, so it no longer holds the window.
+            Closed += delegate { timer1.Stop(); };
         }
 
         private void timer1_Tick(object sender, EventArgs e)

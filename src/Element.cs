@@ -53,8 +53,8 @@ namespace Zapusk
                             }
                         }
                         Reader.Close();
-                    }else return ERROR_VERSION;
-                }else return ERROR_HEADER;
+                    }else { Reader.Close(); return ERROR_VERSION; }
+                }else { Reader.Close(); return ERROR_HEADER; }
 
             }
             else
@@ -116,6 +116,8 @@ namespace Zapusk
             // to a WPF BitmapSource at its own pixel size.
             System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(FileInfo.hIcon);
             var res =  System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(icon.Handle, new System.Windows.Int32Rect(0,0,icon.Width,icon.Height), System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // The BitmapSource holds its own copy, so the shell's icon handle is destroyed here.
+            NativeMethods.DestroyIcon(FileInfo.hIcon);
             return res;
         }
 

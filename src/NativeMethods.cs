@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Zapusk
 {
     /// <summary>
-    /// Win32 shell calls used by Launcher.GetFileIcon.
+    /// Win32 calls used by Launcher.GetFileIcon.
     /// </summary>
     internal static class NativeMethods
     {
@@ -22,5 +22,8 @@ namespace Zapusk
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, int cbFileInfo, uint uFlags);
+
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
     }
 }
