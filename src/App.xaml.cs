@@ -31,11 +31,10 @@ namespace Zapusk
         {
             //Load Elements in the Program
             int result = Launcher.LoadElements(elements);
-            // As the messages show, -1 marks a bad datafile header and 0 a version mismatch; the
-            // main window opens in every case.
-            if (result != -1)
+            // The main window opens in every case.
+            if (result != Launcher.ERROR_HEADER)
             {
-                if (result == 0)
+                if (result == Launcher.ERROR_VERSION)
                 {
                     MessageBox.Show("Error: Datafile Version", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
